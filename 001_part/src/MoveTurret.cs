@@ -36,14 +36,14 @@ public class MoveTurret : MonoBehaviour
     /// Moves the turret to center.
     /// </summary>
     public virtual void toCenter() {
-		// Both yaws are in [0, 360), so the difference is in [0, 360) and ignores which side is
-		// ahead.
-		float difference = Mathf.Abs(transform.parent.rotation.eulerAngles.y - transform.rotation.eulerAngles.y);
+		// The signed shortest angle from the turret to the hull, so it turns the short way and
+		// stops within 3 degrees.
+		float difference = Mathf.DeltaAngle(transform.rotation.eulerAngles.y, transform.parent.rotation.eulerAngles.y);
 		
 		if (difference > 3) {
-			turretLeft();
-		} else if ((difference > 180) || (difference < 357)) {
 			turretRight();
+		} else if (difference < -3) {
+			turretLeft();
 		}
 	}
     #endregion

@@ -29,10 +29,10 @@ public class autoTank : MonoBehaviour
 
     public virtual void Start()
     {
-        // Both tracks are found by a scene path built from this object's name, so two tanks
-        // sharing a name can pick up each other's tracks.
-        leftTrack = (MoveTrack)GameObject.Find(gameObject.name + "/LeftTrack").GetComponent(typeof(MoveTrack));
-        rightTrack = (MoveTrack)GameObject.Find(gameObject.name + "/RightTrack").GetComponent(typeof(MoveTrack));
+        // Both tracks are this tank's own children; clones share a name, so a scene-wide search
+        // would find another tank's tracks.
+        leftTrack = (MoveTrack)transform.Find("LeftTrack").GetComponent(typeof(MoveTrack));
+        rightTrack = (MoveTrack)transform.Find("RightTrack").GetComponent(typeof(MoveTrack));
         // The first call passes a null nextPos, so PathController.getNext receives null and
         // returns the first waypoint.
         continuePath();

@@ -64,8 +64,8 @@ public class LevelManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // GetKey is true on every frame the key is held, not just the first one.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame the key goes down, so one press makes one change.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (Application.loadedLevel== SELECTION_MODE_SCENE)
             {

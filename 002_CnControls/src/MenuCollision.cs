@@ -49,13 +49,13 @@ public class MenuCollision : MonoBehaviour {
         else
         {
             bool fingerFound = false;
-            // fingerFound is never set, so every child is checked and the last one tagged
-            // VR_USER_FINGER is kept.
+            // The first child tagged VR_USER_FINGER is the secret level poster.
             for (int i = 0; i < secretLevelC.transform.childCount && !fingerFound; i++)
             {
                 if (secretLevelC.transform.GetChild(i).tag == "VR_USER_FINGER")
                 {
                     secretLevelPoster = secretLevelC.transform.GetChild(i).gameObject;
+                    fingerFound = true;
                 }
             }
         }
