@@ -120,7 +120,7 @@ public static class Scenes {
 			poster.Add<SpriteRenderer> ();
 			Box (poster, new Vector3 (2, 3, 0.2f));
 			posterController pc = poster.Add<posterController> ();
-			pc.unlockPosition = Make ("UnlockPosition", poster.transform, new Vector3 (0, 0, -1));
+			pc.unlockPosition = Make ("UnlockPosition", poster.transform, new Vector3 (0, 2.5f, -1));
 			pc.unlockObject = panel;
 			pc.notUnlockableObject = noCoins;
 			pc.notUnlockableObjectGIFTS = noGifts;

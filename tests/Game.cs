@@ -19,11 +19,10 @@ public abstract class Game {
 		return UnityEngine.Object.FindObjectOfType<T> ();
 	}
 
-	/// <summary>Loads a scene and runs its first frame (Start).</summary>
+	/// <summary>Loads a scene and runs its first frames (Start, then the Start of what that spawned).</summary>
 	protected static void Load (int scene) {
 		Application.LoadLevel (scene);
-		Host.Frame (Dt);
-		Host.Frame (Dt);
+		Run (3 * Dt);
 	}
 
 	/// <summary>Scene 0's LevelManager set to a mode (LevelManager.TYPE_*), then the scene.</summary>
@@ -32,6 +31,7 @@ public abstract class Game {
 		LevelManager lm = Find<LevelManager> ();
 		if (type == LevelManager.TYPE_CARDBOARD) lm.setTypeCardboard ();
 		if (type == LevelManager.TYPE_SENSORS) lm.setTypeSensor ();
+		if (type == LevelManager.TYPE_GAMEPAD) lm.setTypeGamePad ();
 		Load (scene);
 		return lm;
 	}

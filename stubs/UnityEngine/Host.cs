@@ -71,10 +71,10 @@ namespace UnityEngine
                 }
             Physics.SendTriggers();
             Each("Update");
-            foreach (Pending p in invokes.Where(p => p.due <= Time.time).OrderBy(p => p.due).ToArray())
+            foreach (Pending p in invokes.Where(p => p.due <= Time.time + 1e-4f).OrderBy(p => p.due).ToArray())
                 if (invokes.Remove(p)) Call(p.owner, p.method);
             foreach (Pending p in coroutines.ToArray())
-                if (p.frame < frameCount && p.due <= Time.time && coroutines.Contains(p)) Resume(p);
+                if (p.frame < frameCount && p.due <= Time.time + 1e-4f && coroutines.Contains(p)) Resume(p);
             Each("LateUpdate");
             GUI.texts.Clear();
             Each("OnGUI");
