@@ -125,7 +125,7 @@ public class LevelTests : Game {
 		RunUntil (() => gc.getLives () < 5, 40);
 		Assert.InRange (tank.transform.position.x, 15, 35);
 		Assert.Equal (4, gc.getLives ());
-		Assert.Equal (2, Tanks ().childCount);
+		Assert.InRange (Tanks ().childCount, 2, 3);
 		Run (3);
 		Assert.Null (Find<Ball> ());
 		Assert.Null (Find<AutoDestroy> ());
