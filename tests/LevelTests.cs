@@ -31,8 +31,13 @@ public class LevelTests : Game {
 			Input.PressButton ("Jump");
 			Host.Frame (Dt);
 		});
-		Player ().gameObject.SendMessage ("shootOver");
+		if (Find<PlayerController> ()) Player ().gameObject.SendMessage ("shootOver");
 		return log;
+	}
+
+	static void NoTanks () {
+		Object.Destroy (Find<PathList> ().TankContainer);
+		Object.Destroy (Find<PathList> ().gameObject);
 	}
 
 	static void Win (GameControl gc) {
@@ -126,6 +131,8 @@ public class LevelTests : Game {
 		Assert.InRange (tank.transform.position.x, 15, 35);
 		Assert.Equal (4, gc.getLives ());
 		Assert.InRange (Tanks ().childCount, 2, 3);
+		autoTank second = Tanks ().GetChild (1).GetComponent<autoTank> ();
+		Assert.Same (second.transform, second.leftTrack.transform.parent);
 		Run (3);
 		Assert.Null (Find<Ball> ());
 		Assert.Null (Find<AutoDestroy> ());
@@ -232,5 +239,190 @@ public class LevelTests : Game {
 			offsets [gear] = material.mainTextureOffset.y - before;
 		}
 		Assert.Equal (new[] { 0f, 1f, -1f }, offsets, (a, b) => Mathf.Abs (a - b) < 1e-3f);
+	}
+
+	static resultsUIManager Results () {
+		return Find<resultsUIManager> ();
+	}
+
+	[Fact]
+	public void G14_FiveBulletsDefeatThePlayerAndTheResultsShowOnce () {
+		GameControl gc = Level (LevelManager.TYPE_GAMEPAD);
+		NoTanks ();
+		Run (30);
+		for (int i = 0; i < 5; i++) {
+			Thing ("BULLET", new Vector3 (0, 2, 0));
+			Host.Frame (Dt);
+		}
+		Assert.Equal (GameControl.GameState.DEFEAT, gc.getStatus ());
+		int coins = (int)((1 - 30 / 120f) * 100);
+		Assert.Equal (coins, StatiscicsManager.getCoins ());
+		gc.finishGame (true);
+		Assert.Equal (coins, StatiscicsManager.getCoins ());
+		Assert.Equal (30, StatiscicsManager.getGameplayTime ());
+		Run (0.9f);
+		Assert.Null (Results ());
+		Run (0.2f);
+		Assert.Equal ("RESULTS(Clone)", Results ().name);
+		Assert.Equal (new[] { "DEFEATED", "0", "0:30", "0.0%", coins.ToString () }, new[] { Results ().title.text,
+			Results ().tankReward.text, Results ().timeReward.text, Results ().accuracyReward.text, Results ().resultReward.text });
+	}
+
+	[Fact]
+	public void G14_TimeAndTankGoalsWinAndShowTheirResults () {
+		GameControl gc = Level (LevelManager.TYPE_CARDBOARD, GameControl.TypeGame.MODE_TIME);
+		gc.vTime = 5;
+		Run (5.1f);
+		Assert.Equal (GameControl.GameState.VICTORY, gc.getStatus ());
+		Assert.Equal (0, gc.getRemainingTime ());
+		Assert.Equal ("0:00", gc.getRemainingTimeString ());
+		Assert.False (Find<PathList> ());
+		Run (1.1f);
+		Assert.Equal ("RESULTS_CB(Clone)", Results ().name);
+		Assert.Equal ("VICTORY", Results ().title.text);
+
+		gc = Level (LevelManager.TYPE_GAMEPAD);
+		gc.destroyTank ();
+		Host.Frame (Dt);
+		Assert.Equal (GameControl.GameState.PLAYING, gc.getStatus ());
+		gc.destroyTank ();
+		Host.Frame (Dt);
+		Assert.Equal (GameControl.GameState.VICTORY, gc.getStatus ());
+	}
+
+	[Fact]
+	public void CoinsAddVictoryTimePrizeKillsAndAccuracy () {
+		GameControl gc = Level (LevelManager.TYPE_GAMEPAD);
+		NoTanks ();
+		gc.vTank = 5;
+		gc.vTime = 75;
+		Assert.Equal ("1:15", gc.getRemainingTimeString ());
+		gc.shootCounting (true);
+		gc.shootCounting (false);
+		gc.destroyTank ();
+		Run (60);
+		gc.finishGame (true);
+		Assert.Equal (50 + 50 + 2 + 50, gc.getEarnedCoins ());
+		gc = Level (LevelManager.TYPE_GAMEPAD);
+		gc.PRIZE_MAXTIME = 10;
+		Run (11);
+		gc.finishGame (false);
+		Assert.Equal (0, gc.getEarnedCoins ());
+	}
+
+	[Fact]
+	public void G15_AfterResultsTheAdPanelOrTheStoredAction () {
+		Win (Level (LevelManager.TYPE_GAMEPAD));
+		Shoot (new Vector3 (-3, 2, 8));
+		Assert.Null (Results ());
+		Assert.True (GameObject.Find ("ADS_PANEL(Clone)"));
+		Shoot (new Vector3 (0, 2, 8));
+		RunUntil (() => Application.loadedLevel == LevelManager.LEVEL_1, 1);
+		Assert.Equal (LevelManager.LEVEL_1, Application.loadedLevel);
+
+		// With no rewarded ad ready, the choice runs at once: 0 goes to the stored main menu.
+		GameControl gc = Level (LevelManager.TYPE_GAMEPAD);
+		Object.Destroy (Find<AdsManager> ().gameObject);
+		Win (gc);
+		gc.adsPanelViewer (0);
+		Assert.Null (Results ());
+		RunUntil (() => Application.loadedLevel == Find<LevelManager> ().getLoadedMainMenu (), 1);
+		Assert.Equal (Find<LevelManager> ().getLoadedMainMenu (), Application.loadedLevel);
+	}
+
+	[Fact]
+	public void G16_AWatchedAdPaysItsGiftAndTheTenthUnlocksTheSecretLevel () {
+		GameControl gc = Level (LevelManager.TYPE_SENSORS);
+		for (int i = 0; i < 9; i++) StatiscicsManager.seenAds ();
+		Win (gc);
+		Input.gyro.attitude = Quaternion.Euler (0, 20, 0);
+		Run (2 * Dt);
+		Find<GameControl> ().adsPanelViewer (0);
+		Host.Frame (Dt);
+		AdsOfferManager offer = Find<AdsOfferManager> ();
+		int gift = new[] { 0, 500, 1000, 1500, 5000 } [Find<AdsManager> ().getActualGift ()];
+		Assert.Equal (gift.ToString (), offer.starText.text);
+		Assert.Equal ("1", offer.secretLevelText.text);
+		int coins = StatiscicsManager.getCoins ();
+		Find<PlayerController> ().openFire ();
+		Player ().LookAt (new Vector3 (-3, 2, 8));
+		Player ().gameObject.SendMessage ("shootOver");
+		Find<PlayerController> ().openFire ();
+		Assert.Equal (coins + gift, StatiscicsManager.getCoins ());
+		Assert.Equal (10, StatiscicsManager.getSeenAds ());
+		Assert.False (offer);
+		Run (2 * Dt);
+		Assert.Equal (0, Player ().eulerAngles.y, 1);
+		Run (2.1f);
+		finalGift shown = Find<finalGift> ();
+		Assert.Equal ("secretUnlocked", shown.giftReference.GetComponent<MeshRenderer> ().material.name);
+		Assert.True (shown.buttonReference.activeSelf);
+
+		Load (LevelManager.LEVEL_1);
+		Host.Frame (Dt);
+		Find<GameControl> ().adsPanelViewer (0);
+		Run (2 * Dt);
+		Assert.False (Find<AdsOfferManager> ().secretLevelObject);
+	}
+
+	[Fact]
+	public void GiftDrawPaysItsCoinsAndRedrawsOnlyWhenUnset () {
+		Level (LevelManager.TYPE_GAMEPAD);
+		AdsManager ads = Find<AdsManager> ();
+		int[] paid = new int[5];
+		for (int i = 0; i < 40; i++) {
+			int gift = ads.decideGift ();
+			Assert.Equal (gift, ads.getActualGift ());
+			int coins = StatiscicsManager.getCoins ();
+			ads.showAds ();
+			paid [gift] = StatiscicsManager.getCoins () - coins;
+		}
+		Assert.Equal (new[] { 0, 500, 1000, 1500, 5000 }, paid);
+		AdsManager fresh = new GameObject ("Ads").AddComponent<AdsManager> ();
+		Assert.InRange (fresh.getActualGift (), 1, 4);
+	}
+
+	static void SheepLevel () {
+		GameObject player = Scenes.Make ("GAME_CONTROL", null, new Vector3 (0, 2, 0));
+		Scenes.Box (player, new Vector3 (10, 10, 10), true);
+		GameObject sheep = Scenes.Prefab (Scenes.Make ("Sheep"));
+		sheep.tag = "Enemy";
+		Scenes.Box (sheep, new Vector3 (2, 2, 3));
+		autoSheep auto = sheep.AddComponent<autoSheep> ();
+		auto.sheep = Scenes.Make ("Body", sheep.transform);
+		auto.sheep.AddComponent<Animation> ();
+		auto.auxGameObject = Scenes.Make ("Aux", sheep.transform);
+		auto.cannon = Scenes.Make ("Cannon", sheep.transform, new Vector3 (0, 1, 1));
+		auto.cannon.AddComponent<MoveGun> ();
+		auto.spawnPoint = Scenes.Make ("Spawn", auto.cannon.transform, new Vector3 (0, 0, 1)).transform;
+		auto.bulletObject = Scenes.Prefab (Scenes.Make ("Shot"));
+		auto.fireEffect = Scenes.Prefab (Scenes.Make ("Flash"));
+		auto.targetPlayer = player;
+		auto.shootAudio = new AudioClip { name = "baa" };
+		GameObject path = Scenes.Make ("PATH", null, new Vector3 (-10, 0, 20));
+		GameObject corner = Scenes.Waypoint (new Vector3 (-10, 0.5f, 26));
+		corner.GetComponent<positionManager> ().tankStop = true;
+		path.AddComponent<PathController> ().pathList = new[] { corner, Scenes.Waypoint (new Vector3 (10, 0.5f, 26)) };
+		PathList4Sheep flock = Scenes.Make ("SHEEP_MANAGER").AddComponent<PathList4Sheep> ();
+		flock.pathList = new[] { path };
+		flock.amountOfTanks = new int[1];
+		flock.levelAvailableTanks = new[] { sheep };
+		flock.TankContainer = Scenes.Make ("Flock");
+	}
+
+	[Fact]
+	public void G20_SheepWalkTheirPathThenStopAndShoot () {
+		Host.AddScene ("Sheep", SheepLevel);
+		Application.LoadLevel ("Sheep");
+		Run (3 * Dt);
+		Transform flock = GameObject.Find ("Flock").transform;
+		autoSheep sheep = flock.GetChild (0).GetComponent<autoSheep> ();
+		Animation walk = sheep.sheep.GetComponent<Animation> ();
+		Run (1);
+		Assert.Equal ("walk", walk.crossFaded);
+		Assert.Contains ("play baa", Output (() => RunUntil (() => GameObject.Find ("Shot(Clone)"), 60)));
+		Assert.InRange (sheep.transform.position.x, 5, 25);
+		Assert.Equal ("idle", walk.crossFaded);
+		Assert.True (flock.childCount >= 2);
 	}
 }
