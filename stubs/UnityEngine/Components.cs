@@ -58,7 +58,6 @@ namespace UnityEngine
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
     }
 
     public class AudioSource : Behaviour
@@ -123,7 +122,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
         public Collider collider;
         public Transform transform;
     }
@@ -165,7 +163,7 @@ namespace UnityEngine
                 }
                 if (inside || miss || near > far || near >= best) continue;
                 best = near;
-                hitInfo = new RaycastHit { point = origin + d * near, distance = near, collider = box, transform = box.transform };
+                hitInfo = new RaycastHit { point = origin + d * near, collider = box, transform = box.transform };
             }
             return hitInfo.collider != null;
         }
