@@ -290,11 +290,10 @@ public static class Scenes {
 	public static GameObject Tank (string name, GameObject target) {
 		GameObject tank = Make (name);
 		Box (tank, new Vector3 (3, 3, 5)).center = new Vector3 (0, 1.5f, 0);
-		Material trackMaterial = new Material { name = "track" };
 		MoveTrack[] tracks = new MoveTrack[2];
 		for (int i = 0; i < 2; i++) {
 			GameObject track = Make (i == 0 ? "LeftTrack" : "RightTrack", tank.transform, new Vector3 (i == 0 ? -1.2f : 1.2f, 0.5f, 0));
-			track.Add<MeshRenderer> ().material = trackMaterial;
+			track.Add<MeshRenderer> ().material = new Material { name = "track" };
 			tracks [i] = track.Add<MoveTrack> ();
 		}
 		GameObject turret = Make ("Turret", tank.transform, new Vector3 (0, 2, 0));

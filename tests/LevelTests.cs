@@ -162,6 +162,13 @@ public class LevelTests : Game {
 		Assert.Equal (1, Tanks ().childCount);
 	}
 
+	/// <summary>Calls shootTarget once a frame until the tank fires, at most 500 times.</summary>
+	static bool Fires (autoTank tank) {
+		for (int i = 0; i < 500; i++)
+			if (Output (tank.shootTarget).Contains ("play tankShot")) return true;
+		return false;
+	}
+
 	[Fact]
 	public void TankAimsWithHullTurretAndGunThenFires () {
 		Level (LevelManager.TYPE_GAMEPAD);
@@ -177,15 +184,14 @@ public class LevelTests : Game {
 		Assert.True (tank.turret.transform.localEulerAngles.y > 0 && tank.transform.TransformDirection (Vector3.forward) == hull);
 		tank.turret.transform.localEulerAngles = new Vector3 (0, 10, 0);
 		tank.targetPlayer = Scenes.Make ("High", null, new Vector3 (0, 12, 0));
-		tank.shootTarget ();
-		Assert.True (gun.curRotation > 0);
-		gun.transform.localEulerAngles = Vector3.zero;
+		Assert.True (Fires (tank) && gun.curRotation > 10);
+		tank.enableShooting ();
 		tank.targetPlayer.transform.position = new Vector3 (0, -8, 0);
-		tank.shootTarget ();
-		Assert.True (gun.curRotation < 0.3f);
-		gun.transform.localEulerAngles = Vector3.zero;
+		for (int i = 0; i < 200; i++) tank.shootTarget ();
+		float lowered = gun.curRotation;
+		Assert.True (lowered <= -5);
 		tank.targetPlayer.transform.position = new Vector3 (0, 2, 0);
-		Assert.Contains ("play tankShot", Output (() => tank.shootTarget ()));
+		Assert.True (Fires (tank) && gun.curRotation > lowered);
 		Assert.DoesNotContain ("play tankShot", Output (() => tank.shootTarget ()));
 
 		// Driving, the turret comes back to the hull the short way and settles within 3 degrees.
@@ -383,7 +389,7 @@ public class LevelTests : Game {
 	}
 
 	static void SheepLevel () {
-		GameObject player = Scenes.Make ("GAME_CONTROL", null, new Vector3 (0, 2, 0));
+		GameObject player = Scenes.Make ("GAME_CONTROL", null, new Vector3 (0, 6, 0));
 		Scenes.Box (player, new Vector3 (10, 10, 10), true);
 		GameObject sheep = Scenes.Prefab (Scenes.Make ("Sheep"));
 		sheep.tag = "Enemy";

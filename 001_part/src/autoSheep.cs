@@ -110,14 +110,14 @@ public class autoSheep : MonoBehaviour
         {
             grad = 180 - (spawnPoint.transform.rotation.eulerAngles.y - auxGameObject.transform.rotation.eulerAngles.y);
         }
-        up_down = spawnPoint.transform.rotation.eulerAngles.x - auxGameObject.transform.rotation.eulerAngles.x;
+        up_down = (auxGameObject.transform.rotation.eulerAngles.x - spawnPoint.transform.rotation.eulerAngles.x + 360) % 360;
 
 
 
 
         if ((grad >= -1) && (grad <= 1))
         {
-            // Pitch is accepted only within 1 degree below or 5 degrees above level.
+            // Pitch is accepted only within 1 degree below or 5 degrees above the gun.
             if ((Mathf.Abs(up_down) % 360 < 1) || ((Mathf.Abs(up_down) % 360) > 355))
             {
                 if (shootEnabled)

@@ -114,9 +114,9 @@ public class autoTank : MonoBehaviour
         {
             grad = 180 - (spawnPoint.transform.rotation.eulerAngles.y - auxGameObject.transform.rotation.eulerAngles.y);
         }
-        // Pitch is only accepted near 0 or 360 after the modulo, within 1 degree below or 5
-        // degrees above.
-        up_down = spawnPoint.transform.rotation.eulerAngles.x - auxGameObject.transform.rotation.eulerAngles.x;
+        // up_down is the aim's pitch relative to the gun, in [0, 360): under 1 (1 degree below)
+        // or over 355 (5 degrees above) fires, under 180 lowers the gun, over 180 raises it.
+        up_down = (auxGameObject.transform.rotation.eulerAngles.x - spawnPoint.transform.rotation.eulerAngles.x + 360) % 360;
 
         if (tankWithMovableCannon)
         {
