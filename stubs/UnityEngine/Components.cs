@@ -122,7 +122,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public Collider collider;
+        internal Collider collider;
         public Transform transform;
     }
 

@@ -391,7 +391,7 @@ namespace UnityEngine
 
         public static int GetInt(string key) { return ints.TryGetValue(key, out int v) ? v : 0; }
         public static void SetInt(string key, int value) { ints[key] = value; }
-        public static void DeleteAll() { ints.Clear(); }
+        internal static void DeleteAll() { ints.Clear(); }
     }
 
     public static class Debug
