@@ -86,7 +86,9 @@ public class LevelTests : Game {
 
 		Thing ("Untagged", new Vector3 (0, 2, 20));
 		Shoot (new Vector3 (0, 2, 20));
+		Run (1.1f);
 		Shoot (new Vector3 (0, 50, 10));
+		Assert.False (GameObject.Find ("Hit(Clone)"));
 		Assert.False (marker.GetComponent<Renderer> ().enabled);
 		Thing ("Enemy", new Vector3 (10, 2, 20)).AddComponent<TankHit> ().explossion = Scenes.Prefab (new GameObject ("Boom"));
 		Host.Frame (Dt);
@@ -174,12 +176,19 @@ public class LevelTests : Game {
 		Level (LevelManager.TYPE_GAMEPAD);
 		autoTank tank = Tanks ().GetChild (0).GetComponent<autoTank> ();
 		MoveGun gun = tank.cannon.GetComponent<MoveGun> ();
+		// Across 0/360 yaw the target is 16 degrees off, so the turret turns and the hull stays.
+		tank.transform.position = new Vector3 (-3, 0, -30);
+		tank.transform.eulerAngles = new Vector3 (0, 350, 0);
+		Vector3 hull = tank.transform.TransformDirection (Vector3.forward);
+		tank.shootTarget ();
+		Assert.True (tank.turret.transform.localEulerAngles.y > 0 && tank.transform.TransformDirection (Vector3.forward) == hull);
+		tank.turret.transform.localEulerAngles = Vector3.zero;
 		tank.transform.position = new Vector3 (0, 0, 30);
 		tank.transform.eulerAngles = new Vector3 (0, 120, 0);
 		tank.shootTarget ();
 		Assert.True (tank.transform.eulerAngles.y > 120);
 		tank.transform.eulerAngles = new Vector3 (0, 170, 0);
-		Vector3 hull = tank.transform.TransformDirection (Vector3.forward);
+		hull = tank.transform.TransformDirection (Vector3.forward);
 		tank.shootTarget ();
 		Assert.True (tank.turret.transform.localEulerAngles.y > 0 && tank.transform.TransformDirection (Vector3.forward) == hull);
 		tank.turret.transform.localEulerAngles = new Vector3 (0, 10, 0);
@@ -193,6 +202,10 @@ public class LevelTests : Game {
 		tank.targetPlayer.transform.position = new Vector3 (0, 2, 0);
 		Assert.True (Fires (tank) && gun.curRotation > lowered);
 		Assert.DoesNotContain ("play tankShot", Output (() => tank.shootTarget ()));
+		tank.tankWithMovableCannon = false;
+		tank.enableShooting ();
+		tank.targetPlayer.transform.position = new Vector3 (0, 12, 0);
+		Assert.True (Fires (tank) && gun.curRotation > 10);
 
 		// Driving, the turret comes back to the hull the short way and settles within 3 degrees.
 		tank.turret.transform.localEulerAngles = new Vector3 (0, 350, 0);

@@ -108,7 +108,7 @@ public class autoSheep : MonoBehaviour
         }
         else
         {
-            grad = 180 - (spawnPoint.transform.rotation.eulerAngles.y - auxGameObject.transform.rotation.eulerAngles.y);
+            grad = Mathf.DeltaAngle(auxGameObject.transform.rotation.eulerAngles.y, spawnPoint.transform.rotation.eulerAngles.y);
         }
         up_down = (auxGameObject.transform.rotation.eulerAngles.x - spawnPoint.transform.rotation.eulerAngles.x + 360) % 360;
 
@@ -234,8 +234,7 @@ public class autoSheep : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the yaw difference in degrees. Differences over 180 are re-expressed as 180 minus
-    /// the difference.
+    /// Returns the yaw difference in degrees. Differences over 180 are wrapped into [-180, 180].
     /// </summary>
     public virtual float calculateDirectionVector()
     {
@@ -246,7 +245,7 @@ public class autoSheep : MonoBehaviour
         }
         else
         {
-            return (180 - (transform.rotation.eulerAngles.y - auxGameObject.transform.rotation.eulerAngles.y));
+            return Mathf.DeltaAngle(auxGameObject.transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.y);
         }
     }
 

@@ -105,14 +105,14 @@ public class autoTank : MonoBehaviour
         float up_down;
         auxGameObject.transform.LookAt(targetPlayer.transform);
         // This is the same wrap as in calculateDirectionVector. For example, spawn yaw 350 and
-        // target yaw 10 differ by 340, which gives 180-340 = -160.
+        // target yaw 10 differ by 340, which wraps to -20.
         if (Mathf.Abs(spawnPoint.transform.rotation.eulerAngles.y - auxGameObject.transform.rotation.eulerAngles.y) <= 180)
         {
             grad = spawnPoint.transform.rotation.eulerAngles.y - auxGameObject.transform.rotation.eulerAngles.y;
         }
         else
         {
-            grad = 180 - (spawnPoint.transform.rotation.eulerAngles.y - auxGameObject.transform.rotation.eulerAngles.y);
+            grad = Mathf.DeltaAngle(auxGameObject.transform.rotation.eulerAngles.y, spawnPoint.transform.rotation.eulerAngles.y);
         }
         // up_down is the aim's pitch relative to the gun, in [0, 360): under 1 (1 degree below)
         // or over 355 (5 degrees above) fires, under 180 lowers the gun, over 180 raises it.
@@ -327,7 +327,7 @@ public class autoTank : MonoBehaviour
 
     /// <summary>
     /// Returns the yaw difference in degrees. When the plain difference is over 180, it is
-    /// re-expressed as 180 minus that difference.
+    /// wrapped into [-180, 180].
     /// </summary>
     public virtual float calculateDirectionVector()
     {
@@ -338,7 +338,7 @@ public class autoTank : MonoBehaviour
         }
         else
         {
-            return (180 - (transform.rotation.eulerAngles.y - auxGameObject.transform.rotation.eulerAngles.y));
+            return Mathf.DeltaAngle(auxGameObject.transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.y);
         }
     }
 

@@ -161,7 +161,7 @@ public class GameControl : MonoBehaviour {
     /// </summary>
     public void victoryUI()
     {
-        if (levelManager.getTypeGame()==LevelManager.TYPE_CARDBOARD)
+        if (levelManager && levelManager.getTypeGame()==LevelManager.TYPE_CARDBOARD)
         {
             refUI=Instantiate(UICardboard) ;
         }

@@ -99,10 +99,10 @@ public class PlayerController : MonoBehaviour {
 				}else if( hit.transform.tag == "Untagged"){
 					gControl.shootCounting(false);
 				}
+				Instantiate (hitEffect,hit.point,Quaternion.identity);
 			}else{
 				gControl.shootCounting(false);
 			}
-			Instantiate (hitEffect,hit.point,Quaternion.identity);
 			shootEnabled = false;
 			anim.SetBool ("shooting",true);
 		}
