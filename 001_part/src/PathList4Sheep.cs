@@ -69,11 +69,9 @@ public class PathList4Sheep : MonoBehaviour
                 if (Random.Range(0.0f, 2.0f) < 1.0f) //introduces some randomness in path selection, when there are more paths left vacant
                     menor = i;
         }
-        bool existsTank = false;
-        int tipoTanqueAux;
         // The int overload excludes the maximum, so the index is always valid for a non-empty
         // array.
-        tipoTanqueAux = Random.Range(0, levelAvailableTanks.Length);
+        int tipoTanqueAux = Random.Range(0, levelAvailableTanks.Length);
 
 
 

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -39,30 +38,24 @@ public class ShowFps : MonoBehaviour
         this.frames++;
         float realtimeSinceStartup = Time.realtimeSinceStartup;
         // Counts frames until more than updateInterval seconds of real time have passed.
-        if (realtimeSinceStartup <= this.lastInterval + (double)this.updateInterval) {
+        if (realtimeSinceStartup <= this.lastInterval + this.updateInterval) {
             return;
         }
 
-        GameObject gameObject;
+        GameObject displayObject;
         if (!gui) {
-            gameObject = new GameObject("FPS Display", new Type[]{ typeof(GUIText) });
-            gameObject.hideFlags = HideFlags.DontSave | HideFlags.HideAndDontSave | HideFlags.NotEditable;
-            gameObject.transform.position = new Vector3(0f, 0f, 0f);
-            this.gui = gameObject.GetComponent<GUIText>();
+            displayObject = new GameObject("FPS Display", new Type[]{ typeof(GUIText) });
+            displayObject.hideFlags = HideFlags.DontSave | HideFlags.HideAndDontSave | HideFlags.NotEditable;
+            displayObject.transform.position = new Vector3(0f, 0f, 0f);
+            this.gui = displayObject.GetComponent<GUIText>();
             this.gui.pixelOffset = new Vector2(5f, 55f);
         }
 
         // For example, 60 frames in 1.0 s gives 60.00 FPS and 16.7 ms. Max() keeps a zero rate
         // from dividing by zero.
-        float fps = (float)((double)this.frames / (realtimeSinceStartup - this.lastInterval));
+        float fps = (float)(this.frames / (realtimeSinceStartup - this.lastInterval));
         float ms = 1000f / Mathf.Max(fps, 1E-05f);
-        this.gui.text = RuntimeServices.op_Addition(
-            RuntimeServices.op_Addition(
-                RuntimeServices.op_Addition(
-                    ms.ToString("f1"), 
-                    "ms "), 
-                fps.ToString("f2")), 
-            "FPS");
+        this.gui.text = ms.ToString("f1") + "ms " + fps.ToString("f2") + "FPS";
         this.frames = 0;
         this.lastInterval = realtimeSinceStartup;
     }

@@ -29,10 +29,10 @@ public class SmoothFollow : MonoBehaviour
             return;
         }
 
-        float wantedRotationAngle = (float)target.eulerAngles.y;
-        float wantedHeight = (float)target.position.y + this.height;
-        float currentRotationAngle = (float)transform.eulerAngles.y;
-        float currentHeight = (float)transform.position.y;
+        float wantedRotationAngle = target.eulerAngles.y;
+        float wantedHeight = target.position.y + this.height;
+        float currentRotationAngle = transform.eulerAngles.y;
+        float currentHeight = transform.position.y;
         // LerpAngle crosses 0/360 the short way. rotationDamping 3 at 60 fps closes 5% of the gap
         // per frame.
         currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, this.rotationDamping * Time.deltaTime);
@@ -44,14 +44,10 @@ public class SmoothFollow : MonoBehaviour
         transform.position = target.position;
         transform.position -= currentRotation * Vector3.forward * this.distance;
         
-        float y = currentHeight;
         // position is returned as a copy, so y is changed on a local and written back.
-        Vector3 vector = transform.position;
-        float result;
-        
-        vector.y = result = y;
-        
-        transform.position = vector;
+        Vector3 position = transform.position;
+        position.y = currentHeight;
+        transform.position = position;
         transform.LookAt(target);
     }
     #endregion
