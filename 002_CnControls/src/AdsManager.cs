@@ -76,18 +76,13 @@ public class AdsManager : MonoBehaviour {
                     isSecret=true;
                 }
                 // If actualGift is outside 1 to 4, no coins are added.
-                int giftReceived=SMALL_GIFT_COINS;
                 if (actualGift==SMALL_GIFT_VALUE){
-                    giftReceived=SMALL_GIFT_COINS;
                     StatiscicsManager.addCoins(SMALL_GIFT_COINS);
                 }else if (actualGift==MEDIUM_GIFT_VALUE){
-                    giftReceived=MEDIUM_GIFT_COINS;
                     StatiscicsManager.addCoins(MEDIUM_GIFT_COINS);
                 }else if (actualGift==LARGE_GIFT_VALUE){
-                    giftReceived=LARGE_GIFT_COINS;
                     StatiscicsManager.addCoins(LARGE_GIFT_COINS);
                 }else if (actualGift==SPECIAL_GIFT_VALUE){
-                    giftReceived=SPECIAL_GIFT_COINS;
                     StatiscicsManager.addCoins(SPECIAL_GIFT_COINS);
                 }
 
@@ -100,7 +95,7 @@ public class AdsManager : MonoBehaviour {
                     Destroy(aom.gameObject);
                 }
                 StatiscicsManager.seenAds();
-                if (FindObjectOfType<LevelManager>().getTypeGame()==2){
+                if (FindObjectOfType<LevelManager>().getTypeGame()==LevelManager.TYPE_SENSORS){
                     FindObjectOfType<GyroController>().resetGyroController();
                 }
                 break;
@@ -147,7 +142,7 @@ public class AdsManager : MonoBehaviour {
     /// kept, so the amount on offer stays the same until decideGift runs again.
     /// </summary>
     public int getActualGift(){
-        if (actualGift<1 || actualGift>4){
+        if (actualGift<SMALL_GIFT_VALUE || actualGift>SPECIAL_GIFT_VALUE){
             decideGift();
         }
         return actualGift;

@@ -281,7 +281,7 @@ public class GameControl : MonoBehaviour {
     {
         if(totalShoots==0)
             return 0.0f;
-        return ((float)totalHits)*100.0f/((float)totalShoots);
+        return totalHits*100.0f/totalShoots;
     }
 
     /// <summary>
@@ -300,7 +300,7 @@ public class GameControl : MonoBehaviour {
         float timePrize = 0.0f;
         if (levelTime <= PRIZE_MAXTIME)
         {
-            timePrize = (1.0f - ((float)levelTime) / (float)PRIZE_MAXTIME) * (float)PRIZE_MAXPRIZE_TIME;
+            timePrize = (1.0f - (float)levelTime / PRIZE_MAXTIME) * PRIZE_MAXPRIZE_TIME;
         }
         earnedCoins += (int)timePrize;
         earnedCoins += destroyedTanks * PRIZE_PER_TANK;

@@ -8,9 +8,9 @@ public class InitialGUIButton : MonoBehaviour {
 	public void selectGameMode(int mode){
 		LevelManager levelManager = FindObjectOfType<LevelManager> ();
 
-		if (mode == 1) {
+		if (mode == LevelManager.TYPE_CARDBOARD) {
 			levelManager.selectCardboardMode();
-		} else if (mode == 2) {
+		} else if (mode == LevelManager.TYPE_SENSORS) {
 			levelManager.selectGyroscopeMode();
 		} else {
 			levelManager.selectScreenPad();

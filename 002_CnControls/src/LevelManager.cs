@@ -37,7 +37,7 @@ public class LevelManager : MonoBehaviour {
     /// <summary>
     /// Starts as TYPE_GAMEPAD until a mode is chosen.
     /// </summary>
-    private int typeGame=3;
+    private int typeGame=TYPE_GAMEPAD;
 	private int sceneToLoad;
 	private int mainMenu;
 

@@ -61,8 +61,7 @@ public class MenuCollision : MonoBehaviour {
         }
 		changeMode = FindObjectOfType<ChangeMode>().getRenderer();
 
-        // 1 is LevelManager.TYPE_CARDBOARD, and 3 below is TYPE_GAMEPAD.
-        if (lManager.getTypeGame() == 1)
+        if (lManager.getTypeGame() == LevelManager.TYPE_CARDBOARD)
         {
             Cardboard.SDK.OnTrigger += selectLevel;
         }
@@ -74,7 +73,7 @@ public class MenuCollision : MonoBehaviour {
 
         // In pad mode the stick turns the view. Pitch uses the local axis and yaw uses world up,
         // so the view does not roll.
-        if(lManager.getTypeGame()==3){
+        if(lManager.getTypeGame()==LevelManager.TYPE_GAMEPAD){
     		if (CnInputManager.GetButtonDown ("Jump")) {
     			selectLevel ();
     		}

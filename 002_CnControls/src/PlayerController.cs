@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 using CnControls;
 
 public class PlayerController : MonoBehaviour {
@@ -22,14 +21,14 @@ public class PlayerController : MonoBehaviour {
 		anim = GetComponent<Animator> ();
 		levelManager = FindObjectOfType<LevelManager> ();
 		gControl = FindObjectOfType<GameControl> ();
-		// Game type 1 fires on the Cardboard trigger; type 3 polls the on-screen pad each frame.
-		if (levelManager.getTypeGame () == 1) {
+		// Cardboard fires on its trigger; the gamepad type polls the on-screen pad each frame.
+		if (levelManager.getTypeGame () == LevelManager.TYPE_CARDBOARD) {
 			initializateCardboard ();
 		}
 	}
 
 	void Update () {
-		if (levelManager.getTypeGame () == 3) {
+		if (levelManager.getTypeGame () == LevelManager.TYPE_GAMEPAD) {
 			padControlUpdate();
 		}
 		// The aim marker is moved every frame in all game types.
@@ -126,7 +125,7 @@ public class PlayerController : MonoBehaviour {
 
 	/* CROSS PLATFORM FOR CARDBOARD!!!!*/
 	private void initializateCardboard(){
-		Cardboard.SDK.OnTrigger += new Action(openFire);
+		Cardboard.SDK.OnTrigger += openFire;
 
 	}
 

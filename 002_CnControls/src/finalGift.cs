@@ -21,13 +21,13 @@ public class finalGift : MonoBehaviour {
 	public void setGift(int prize, bool unlocked){
 		this.unlocked = unlocked;
 		giftRenderer = giftReference.GetComponent<MeshRenderer> ();
-		if (prize == 1) {
+		if (prize == AdsManager.SMALL_GIFT_VALUE) {
 			giftRenderer.material = smallGiftPoster;
-		} else if (prize == 2) {
+		} else if (prize == AdsManager.MEDIUM_GIFT_VALUE) {
 			giftRenderer.material = mediumGiftPoster;
-		} else if (prize == 3) {
+		} else if (prize == AdsManager.LARGE_GIFT_VALUE) {
 			giftRenderer.material = largeGiftPoster;
-		} else if(prize == 4){
+		} else if(prize == AdsManager.SPECIAL_GIFT_VALUE){
 			giftRenderer.material = specialGiftPoster;
 		}else if(prize == AdsManager.UNLOCK_GIFT){
 			giftRenderer.material = unlockPoster;
